@@ -67,6 +67,12 @@ public static class RcpBarcodeDelegate_Extensions {
 		ApiDefinition.Messaging.void_objc_msgSend_IntPtr (This.Handle, Selector.GetHandle ("errDetailReceived:"), errCode.Handle);
 	}
 }
+// @protocol RcpBarcodeDelegate
+[Protocol (Name = "RcpBarcodeDelegate", WrapperType = typeof (RcpBarcodeDelegateWrapper))]
+public interface IRcpBarcodeDelegate : INativeObject, IDisposable
+{
+}
+
 internal sealed class RcpBarcodeDelegateWrapper : BaseWrapper, IRcpBarcodeDelegate {
 	/// <summary>
 	/// Kept by the linker only when the protocol is used, since it is created by reflection from a
