@@ -118,11 +118,6 @@ namespace ObjCRuntime {
 			((ICollection<KeyValuePair<IntPtr, NSObject>>) peers).Remove (new KeyValuePair<IntPtr, NSObject> (handle, peer));
 		}
 
-		internal static T GetNative<T> (IntPtr handle) where T : class
-		{
-			return natives.GetValueOrDefault (handle) as T;
-		}
-
 		public static NSObject GetNSObject (IntPtr handle)
 		{
 			if (peers.TryGetValue (handle, out var peer) || handle == IntPtr.Zero)
