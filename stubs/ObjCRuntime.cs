@@ -125,7 +125,7 @@ namespace ObjCRuntime {
 			for (var type = natives [handle].GetType (); ; type = type.BaseType) {
 				var bound = BoundTypes ().FirstOrDefault (t => t.GetCustomAttribute<RegisterAttribute> (false).Name == type.Name);
 				if (bound != null)
-					return (NSObject) Activator.CreateInstance (bound, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object [] { handle }, null);
+					return Wrap (bound, handle);
 			}
 		}
 
@@ -133,7 +133,13 @@ namespace ObjCRuntime {
 		{
 			if (peers.TryGetValue (handle, out var peer) || handle == IntPtr.Zero)
 				return peer as T;
-			return (T) Activator.CreateInstance (typeof (T), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object [] { handle }, null);
+			return (T) Wrap (typeof (T), handle);
+		}
+
+		// A new peer for the handle, made through the type's IntPtr constructor.
+		static NSObject Wrap (Type type, IntPtr handle)
+		{
+			return (NSObject) Activator.CreateInstance (type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object [] { handle }, null);
 		}
 
 		// The peer where it implements T, else a new instance of T's protocol wrapper.
