@@ -61,7 +61,9 @@ namespace ObjCRuntime {
 		static readonly Dictionary<IntPtr, object> natives = new Dictionary<IntPtr, object> ();
 		static readonly Dictionary<IntPtr, NSObject> peers = new Dictionary<IntPtr, NSObject> ();
 		static readonly Dictionary<string, IntPtr> classes = new Dictionary<string, IntPtr> ();
+		// A selector's handle is its place in selectors, counted from 1.
 		static readonly List<string> selectors = new List<string> ();
+		static readonly Dictionary<string, IntPtr> selector_handles = new Dictionary<string, IntPtr> ();
 		static long last_handle = 0x1000;
 
 		[DllImport ("/usr/lib/libobjc.dylib")]
@@ -76,12 +78,11 @@ namespace ObjCRuntime {
 
 		internal static IntPtr GetSelector (string name)
 		{
-			var index = selectors.IndexOf (name);
-			if (index < 0) {
+			if (!selector_handles.TryGetValue (name, out var handle)) {
 				selectors.Add (name);
-				index = selectors.Count - 1;
+				selector_handles [name] = handle = selectors.Count;
 			}
-			return (IntPtr) (index + 1);
+			return handle;
 		}
 
 		internal static IntPtr GetClass (string name)
