@@ -1,8 +1,6 @@
 using System;
-using UIKit;
 using ObjCRuntime;
 using Foundation;
-using CoreGraphics;
 using System.ComponentModel;
 
 /// <summary>

@@ -2,9 +2,7 @@ using System;
 using System.ComponentModel;
 using ObjCRuntime;
 using Foundation;
-using UIKit;
 using ExternalAccessory;
-using CoreGraphics;
 using ApiDefinition;
 
 /// <summary>

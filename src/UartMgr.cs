@@ -1,10 +1,7 @@
 using System;
 using System.ComponentModel;
-using System.Diagnostics.CodeAnalysis;
 using Foundation;
 using ObjCRuntime;
-using UIKit;
-using CoreGraphics;
 
 
 /// <summary>

@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.iOS's Foundation, ExternalAccessory, UIKit and CoreGraphics: only the members
+// Stand-in for Xamarin.iOS's Foundation and ExternalAccessory: only the members
 // that the binding, the example and the tests call. Objects live in ObjCRuntime.Runtime's tables.
 using System;
 using System.Collections.Generic;
@@ -182,15 +182,5 @@ namespace Foundation {
 
 namespace ExternalAccessory {
 	public interface IEAAccessoryDelegate : ObjCRuntime.INativeObject, IDisposable {
-	}
-}
-
-namespace UIKit {
-	public class UIApplication {
-	}
-}
-
-namespace CoreGraphics {
-	public struct CGRect {
 	}
 }
